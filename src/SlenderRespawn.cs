@@ -1,0 +1,24 @@
+using UnityEngine;
+using System.Collections;
+
+public class SlenderRespawn : MonoBehaviour {
+
+	public GameObject slenderMan;
+	GameObject slender;
+	public string slenderTag;
+    // Update is called once per frame
+    void Update() {
+        // Find matches active objects by name; every frame with no match starts another 5-second
+        // spawn timer.
+        slender = GameObject.Find(slenderTag);
+        if (slender == null)
+        {
+            StartCoroutine(waitforTime());
+        }
+    }
+    IEnumerator waitforTime(){
+        yield return new WaitForSeconds(5);
+        //Spawns A New Slenderman If None Is Found
+        Instantiate(slenderMan,new Vector3(0f,-100f,0f),Quaternion.identity);
+    }
+	}
