@@ -109,6 +109,7 @@ public class ObjectiveScript2 : MonoBehaviour {
 			GUI.Label(new Rect(Screen.width / 100, Screen.height / -10, Screen.width, Screen.height), "All DVDs Collected. Get Back To The Bunker Entrance!", fontToUse);
 			StartCoroutine(GUIcountdown());
 			StartCoroutine(waitForObj());
+			StartCoroutine(GUIcountdown2());
 		}
 
     }
