@@ -114,6 +114,7 @@ namespace UnityEngine
             (activeInHierarchy ? components.OfType<T>().Where(c => (c as Object)) : Enumerable.Empty<T>())
             .Concat(transform.children.SelectMany(t => t.gameObject.GetComponentsInChildren<T>())).ToArray();
 
+        public void SendMessage(string method) => Send(method, null, false, SendMessageOptions.RequireReceiver);
         public void SendMessage(string method, SendMessageOptions options) => Send(method, null, false, options);
         public void SendMessage(string method, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) => Send(method, value, true, options);
 
