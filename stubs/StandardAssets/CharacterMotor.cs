@@ -1,6 +1,6 @@
 // Stand-in for the Standard Assets CharacterMotor: while enabled and allowed to, it moves the
 // CharacterController from the Horizontal and Vertical axes at the speeds set, with gravity, and
-// jumps on the Jump button.
+// jumps on the Jump button. While grounded it presses down by a step, so it keeps to the ground.
 using System;
 using UnityEngine;
 
@@ -25,6 +25,7 @@ public class CharacterMotor : MonoBehaviour
     public CharacterMotorMovement movement = new CharacterMotorMovement();
     public CharacterMotorJumping jumping = new CharacterMotorJumping();
     float fallSpeed;
+    const float stepOffset = 0.3f;
 
     void Update()
     {
@@ -36,6 +37,7 @@ public class CharacterMotor : MonoBehaviour
         if (controller.isGrounded)
             fallSpeed = canControl && jumping.enabled && Input.GetButtonDown("Jump") ? -(float)Math.Sqrt(2 * movement.gravity * jumping.baseHeight) : 0;
         fallSpeed += movement.gravity * Time.deltaTime;
-        controller.Move((walk - Vector3.up * fallSpeed) * Time.deltaTime);
+        var press = controller.isGrounded && fallSpeed > 0 ? Vector3.up * stepOffset : Vector3.zero;
+        controller.Move((walk - Vector3.up * fallSpeed) * Time.deltaTime - press);
     }
 }
