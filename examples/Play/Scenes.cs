@@ -95,9 +95,10 @@ public static class Scenes
         camera.AddComponent<MouseLook>();
         camera.AddComponent<AudioSource>();
         var weapons = new GameObject("Weapons");
-        weapons.transform.parent = camera.transform;
         var model = new GameObject("Axe");
         model.transform.parent = weapons.transform;
+        weapons.transform.parent = camera.transform;
+        weapons.transform.localPosition = Vector3.zero;
         var animation = model.AddComponent<Animation>();
         foreach (var clip in new[] { axe.withdrawAnim, axe.idleAnim, axe.attackAnim[0] }) animation.AddClip(clip, clip.name);
         var grab = new GameObject("FixedJoint");
