@@ -37,6 +37,7 @@ public class MenuTests
         Click("Next");
         Assert.True(Drawn("loading"));
         Assert.Equal("Level2", Application.loadedLevelName);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("exception"));
     }
 
     [Fact]
@@ -66,6 +67,7 @@ public class MenuTests
         Assert.True(Drawn("end"));
         Click("Next");
         Assert.Equal("Level0", Application.loadedLevelName);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("exception"));
     }
 
     [Fact]
