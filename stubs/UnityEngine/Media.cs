@@ -81,7 +81,7 @@ namespace UnityEngine
 
     public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-    public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
+    public enum QueueMode { CompleteOthers = 0 }
 
     public class AnimationClip : Object
     {
@@ -124,7 +124,7 @@ namespace UnityEngine
         public AnimationState PlayQueued(string name, QueueMode mode = QueueMode.CompleteOthers)
         {
             if (this[name] == null) return null;
-            if (playing == null || mode == QueueMode.PlayNow) Play(name);
+            if (playing == null) Play(name);
             else queued.Enqueue(states[name]);
             return states[name];
         }

@@ -183,7 +183,7 @@ namespace UnityEngine
             get => parentTransform == null ? localRotation : parentTransform.rotation * localRotation;
             set => localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
         }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value.x, value.y, value.z); }
         public Vector3 forward => rotation * Vector3.forward;
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];

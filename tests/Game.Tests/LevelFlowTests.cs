@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Build;
+using static Scenes;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -11,9 +12,8 @@ static class Build
 {
     public static GameObject Box(string name, Vector3 at, bool trigger = false, string tag = "Untagged")
     {
-        var g = new GameObject(name) { tag = tag };
-        g.transform.position = at;
-        g.AddComponent<Collider>().isTrigger = trigger;
+        var g = Scenes.Box(name, at, Vector3.one, tag);
+        g.GetComponent<Collider>().isTrigger = trigger;
         return g;
     }
 
@@ -24,8 +24,6 @@ static class Build
         return g.AddComponent<CharacterController>();
     }
 
-    public static Texture2D Tex(string name) => new Texture2D(4, 4) { name = name };
-    public static AudioClip Clip(string name) => new AudioClip(name, 1);
     public static GameObject Hidden(string name) { var g = new GameObject(name); g.SetActive(false); return g; }
     public static bool Drawn(string text) => Engine.Gui.Any(g => g.Text == text);
 

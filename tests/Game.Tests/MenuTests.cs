@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 using static Build;
+using static Scenes;
 
 public class MenuTests
 {
