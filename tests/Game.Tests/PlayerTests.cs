@@ -467,9 +467,13 @@ public class PlayerTests
         p.transform.position = new Vector3(0, 1, -25);
         Scenes.Box("Boards", new Vector3(10, -0.45f, 8), new Vector3(4, 1, 20), "Wood");
         p.GetComponent<FPSControllerExtended>().haveFlashlight = true;
+        Engine.Run(1);
+        float floor = p.transform.position.y;
         Engine.Tap("Jump");
+        Engine.Tap("Jump");
+        Assert.True(Sounds("jump") == 1 && p.transform.position.y > floor + 0.2f);
         Engine.Tap("F");
-        Assert.True(Sounds("jump") == 1 && Sounds("flashlight click") == 1);
+        Assert.Equal(1, Sounds("flashlight click"));
         Engine.Run(1);
         Engine.SetAxis("Vertical", 1);
         var walk = Times("concrete step", 1.3f);
