@@ -3,7 +3,7 @@ using ControlFreak2; //ControlFreak2 2.2.3 Version For MOBILE INPUT
 
 /// <summary>
 /// Escape sets timeScale to 0, which also freezes every WaitForSeconds timer in the scene until
-/// Return sets it back to 1.
+/// Return or Main Menu sets it back to 1.
 /// </summary>
 public class PauseScript : MonoBehaviour {
     //Bool For Pause
@@ -44,6 +44,7 @@ public class PauseScript : MonoBehaviour {
             {
                 //Loads Level 0 (Main Menu Screen)
                 Application.LoadLevel(0);
+                Time.timeScale = 1;
             }
             //Draw Button For Continue
             if (GUI.Button(new Rect(Screen.width / 1.75f, Screen.height / 4, Screen.width / 3, Screen.height / 4), "Return"))

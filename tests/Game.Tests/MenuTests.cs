@@ -115,7 +115,9 @@ public class MenuTests
         Assert.True(!pause.pause && Time.timeScale == 1 && !Drawn("Main Menu"));
         Engine.Tap("Escape");
         Click("Main Menu");
-        Assert.Equal(0, Engine.LoadedLevel);
+        float time = Time.time;
+        Engine.Run(0.1f);
+        Assert.True(Engine.LoadedLevel == 0 && Time.time > time);
     }
 
     [Fact]
