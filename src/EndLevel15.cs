@@ -33,7 +33,7 @@ public class EndLevel15 : MonoBehaviour {
 	}
 
 	IEnumerator waitForMenu(){
-		if (levelNumber <= PlayerPrefs.GetInt("level")) {
+		if (levelNumber >= PlayerPrefs.GetInt("level")) {
 			PlayerPrefs.SetInt ("level", nextLevel);
 		}
 		yield return new WaitForSeconds (3);

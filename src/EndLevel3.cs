@@ -30,7 +30,7 @@ public class EndLevel3 : MonoBehaviour {
 	}
 
 	IEnumerator waitForMenu(){
-		if (levelNumber <= PlayerPrefs.GetInt("level")) {
+		if (levelNumber >= PlayerPrefs.GetInt("level")) {
 			PlayerPrefs.SetInt ("level", nextLevel);
 		}
 		yield return new WaitForSeconds (3);

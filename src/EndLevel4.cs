@@ -42,9 +42,9 @@ public class EndLevel4 : MonoBehaviour {
 
     IEnumerator waitForMenu()
     {
-        // Writes levelNumber + 1 when levelNumber is at or below the saved "level". Level 4 with
+        // Writes levelNumber + 1 when levelNumber is at or above the saved "level". Level 4 with
         // saved 4 stores 5.
-        if (levelNumber <= PlayerPrefs.GetInt("level"))
+        if (levelNumber >= PlayerPrefs.GetInt("level"))
         {
             PlayerPrefs.SetInt("level", nextLevel);
         }

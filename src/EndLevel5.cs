@@ -42,9 +42,9 @@ public class EndLevel5 : MonoBehaviour {
 
     IEnumerator waitForMenu()
     {
-        // Writes levelNumber + 1 when levelNumber is at or below the saved "level". Level 5 with
+        // Writes levelNumber + 1 when levelNumber is at or above the saved "level". Level 5 with
         // saved 5 stores 6.
-        if (levelNumber <= PlayerPrefs.GetInt("level"))
+        if (levelNumber >= PlayerPrefs.GetInt("level"))
         {
             PlayerPrefs.SetInt("level", nextLevel);
         }

@@ -42,9 +42,9 @@ public class EndLevel6 : MonoBehaviour {
 
     IEnumerator waitForMenu()
     {
-        // Writes levelNumber + 1 when levelNumber is at or below the saved "level". Level 6 with
+        // Writes levelNumber + 1 when levelNumber is at or above the saved "level". Level 6 with
         // saved 6 stores 7.
-        if (levelNumber <= PlayerPrefs.GetInt("level"))
+        if (levelNumber >= PlayerPrefs.GetInt("level"))
         {
             PlayerPrefs.SetInt("level", nextLevel);
         }

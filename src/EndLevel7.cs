@@ -42,9 +42,9 @@ public class EndLevel7 : MonoBehaviour {
 
     IEnumerator waitForMenu()
     {
-        // Writes levelNumber + 1 when levelNumber is at or below the saved "level". Level 7 with
+        // Writes levelNumber + 1 when levelNumber is at or above the saved "level". Level 7 with
         // saved 7 stores 8.
-        if (levelNumber <= PlayerPrefs.GetInt("level"))
+        if (levelNumber >= PlayerPrefs.GetInt("level"))
         {
             PlayerPrefs.SetInt("level", nextLevel);
         }

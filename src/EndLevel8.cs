@@ -42,9 +42,9 @@ public class EndLevel8 : MonoBehaviour {
 
     IEnumerator waitForMenu()
     {
-        // Writes levelNumber + 1 when levelNumber is at or below the saved "level". Level 8 with
+        // Writes levelNumber + 1 when levelNumber is at or above the saved "level". Level 8 with
         // saved 8 stores 9.
-        if (levelNumber <= PlayerPrefs.GetInt("level"))
+        if (levelNumber >= PlayerPrefs.GetInt("level"))
         {
             PlayerPrefs.SetInt("level", nextLevel);
         }

@@ -42,9 +42,9 @@ public class EndLevel9 : MonoBehaviour {
 
     IEnumerator waitForMenu()
     {
-        // Writes levelNumber + 1 when levelNumber is at or below the saved "level". Level 9 with
+        // Writes levelNumber + 1 when levelNumber is at or above the saved "level". Level 9 with
         // saved 9 stores 10.
-        if (levelNumber <= PlayerPrefs.GetInt("level"))
+        if (levelNumber >= PlayerPrefs.GetInt("level"))
         {
             PlayerPrefs.SetInt("level", nextLevel);
         }

@@ -69,7 +69,7 @@ public class LevelManager : MonoBehaviour
             Debug.Log("won");
             //save current level
 
-            if (levelNumber <= PlayerPrefs.GetInt("level"))
+            if (levelNumber >= PlayerPrefs.GetInt("level"))
             {
                 PlayerPrefs.SetInt("level", nextLevel);
             }

@@ -154,8 +154,8 @@ public class PageScript2 : MonoBehaviour {
 	IEnumerator waitForMenu()
 	{
 		// GetInt returns 0 when 'level' is unset, so the write happens only when levelNumber is no
-		// higher than the stored value.
-		if (levelNumber <= PlayerPrefs.GetInt ("level")) {
+		// lower than the stored value.
+		if (levelNumber >= PlayerPrefs.GetInt ("level")) {
 			//Sets PlayerPrefs Int Called Level To Next Level To Go To (When completed)
 			PlayerPrefs.SetInt ("level", nextLevel);
 		}

@@ -40,13 +40,16 @@ public class LevelFlowTests
 {
     public LevelFlowTests() => Engine.Reset();
 
-    public static IEnumerable<object[]> Ends => Enumerable.Range(1, 14).Select(n => new object[] { n });
+    // Each end finishes the level at the saved progress, and again as a replay once a later level is unlocked.
+    static IEnumerable<object[]> Saved(IEnumerable<int> levels) => levels.SelectMany(n => new[] { new object[] { n, n }, new object[] { n, 20 } });
+    public static IEnumerable<object[]> Ends => Saved(Enumerable.Range(1, 14));
+    public static IEnumerable<object[]> UseEnds => Saved(Enumerable.Range(15, 3));
     static System.Type End(int n) => typeof(EndLevel).Assembly.GetType(n == 1 ? "EndLevel" : "EndLevel" + n);
 
     [Theory, MemberData(nameof(Ends))]
-    public void EndLevelFadesSavesAndLoadsTheNextLevel(int n)
+    public void EndLevelFadesSavesAndLoadsTheNextLevel(int n, int saved)
     {
-        PlayerPrefs.SetInt("level", n);
+        PlayerPrefs.SetInt("level", saved);
         dynamic end = Box("End", new Vector3(0, 1, 3), true).AddComponent(End(n));
         end.levelNumber = n;
         end.fade = Tex("fade");
@@ -55,17 +58,17 @@ public class LevelFlowTests
         controller.Move(new Vector3(0, 0, 3));
         Engine.Frame();
         Assert.True(Drawn("fade"));
-        Assert.Equal(n + 1, PlayerPrefs.GetInt("level"));
+        Assert.Equal(System.Math.Max(n + 1, saved), PlayerPrefs.GetInt("level"));
         Engine.Run(2.9f);
         Assert.Equal(-1, Engine.LoadedLevel);
         Engine.Run(0.2f);
         Assert.Equal(n + 1, Engine.LoadedLevel);
     }
 
-    [Theory, InlineData(15), InlineData(16), InlineData(17)]
-    public void EndLevelWithUseFadesSavesAndLoads(int n)
+    [Theory, MemberData(nameof(UseEnds))]
+    public void EndLevelWithUseFadesSavesAndLoads(int n, int saved)
     {
-        PlayerPrefs.SetInt("level", n);
+        PlayerPrefs.SetInt("level", saved);
         dynamic end = Box("End", Vector3.zero, true).AddComponent(End(n));
         end.levelNumber = n;
         end.fade = Tex("fade");
@@ -74,7 +77,7 @@ public class LevelFlowTests
         Assert.False(Drawn("fade"));
         Engine.Tap("Use");
         Assert.True(Drawn("fade"));
-        Assert.Equal(n + 1, PlayerPrefs.GetInt("level"));
+        Assert.Equal(System.Math.Max(n + 1, saved), PlayerPrefs.GetInt("level"));
         Engine.Run(3);
         Assert.Equal(n + 1, Engine.LoadedLevel);
     }
@@ -105,10 +108,10 @@ public class LevelFlowTests
         Assert.Equal("MenuLevel", Application.loadedLevelName);
     }
 
-    [Theory, InlineData(false, "LevelChooseScene"), InlineData(true, "Slide1")]
-    public void LevelManagerEndsTheLevelOnceTheFleshIsKilled(bool isLast, string next)
+    [Theory, InlineData(false, "LevelChooseScene", 3), InlineData(true, "Slide1", 7)]
+    public void LevelManagerEndsTheLevelOnceTheFleshIsKilled(bool isLast, string next, int saved)
     {
-        PlayerPrefs.SetInt("level", 3);
+        PlayerPrefs.SetInt("level", saved);
         var enemy = new GameObject("Enemy") { tag = "Flesh" };
         enemy.AddComponent<EnemyHealth>().health = 30;
         var manager = new GameObject("Manager").AddComponent<LevelManager>();
@@ -122,17 +125,17 @@ public class LevelFlowTests
         Assert.False(enemy || Drawn("fade"));
         Engine.Run(0.2f);
         Assert.True(Drawn("fade"));
-        Assert.Equal(4, PlayerPrefs.GetInt("level"));
+        Assert.Equal(System.Math.Max(4, saved), PlayerPrefs.GetInt("level"));
         Engine.Run(2.8f);
         Assert.Equal("", Application.loadedLevelName);
         Engine.Run(0.3f);
         Assert.Equal(next, Application.loadedLevelName);
     }
 
-    [Fact]
-    public void PageScript2CollectsPresentsAndEndsTheLevel()
+    [Theory, InlineData(0), InlineData(5)]
+    public void PageScript2CollectsPresentsAndEndsTheLevel(int saved)
     {
-        PlayerPrefs.SetInt("level", 1);
+        PlayerPrefs.SetInt("level", saved);
         var pages = new GameObject("Camera").AddComponent<PageScript2>();
         (pages.levelNumber, pages.fade, pages.textureIcon, pages.pickupSound) = (1, Tex("fade"), Tex("icon"), Clip("pickup"));
         Box("Page 1", new Vector3(0, 0, 2), tag: "Page");
@@ -144,7 +147,7 @@ public class LevelFlowTests
         Assert.True(Drawn("Collected 1/2 Presents") && !Drawn("fade"));
         Engine.Tap("Use");
         Assert.True(Drawn("fade") && Drawn("Collected 2/2 Presents") && Drawn("All Presents Collected"));
-        Assert.Equal(2, PlayerPrefs.GetInt("level"));
+        Assert.Equal(System.Math.Max(2, saved), PlayerPrefs.GetInt("level"));
         Engine.Run(4.8f);
         Assert.Equal(-1, Engine.LoadedLevel);
         Engine.Run(0.3f);
