@@ -65,6 +65,7 @@ public class PauseMenu : MonoBehaviour {
 	public void MainMenu()
 	{
 		Application.LoadLevel("level0");
+		Time.timeScale = 1;
 	}
 
     public void MoreGames()

@@ -255,7 +255,11 @@ public class LevelFlowTests
         Engine.Run(4.9f);
         Assert.Null(GameObject.Find("Slender(Clone)"));
         Engine.Run(0.2f);
-        Assert.Equal(new Vector3(0, -100, 0), GameObject.Find("Slender(Clone)").transform.position);
+        var copy = GameObject.Find("Slender(Clone)");
+        Assert.Equal(new Vector3(0, -100, 0), copy.transform.position);
+        Object.Destroy(copy);
+        Engine.Frame();
+        Assert.Null(GameObject.Find("Slender(Clone)"));
     }
 
     [Fact]

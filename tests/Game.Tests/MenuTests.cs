@@ -99,8 +99,9 @@ public class MenuTests
         Assert.True(pause.pauseMenu.activeSelf && Time.timeScale == 0);
         pause.ResumeGame();
         Assert.True(!pause.pauseMenu.activeSelf && pause.LevelSound.activeSelf && Time.timeScale == 1);
+        Engine.Tap("Escape");
         pause.MainMenu();
-        Assert.Equal("level0", Application.loadedLevelName);
+        Assert.True(Application.loadedLevelName == "level0" && Time.timeScale == 1);
     }
 
     [Fact]
