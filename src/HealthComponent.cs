@@ -78,10 +78,11 @@ public class HealthComponent : MonoBehaviour
     {
 
 
-        go.GetComponent<GUITexture>().texture = hurtLayout;
+        GameObject hurt = go;
+        hurt.GetComponent<GUITexture>().texture = hurtLayout;
         yield return new WaitForSeconds(hurtLayoutTime);
-        go.GetComponent<GUITexture>().texture = null;
-        Destroy(go);
+        hurt.GetComponent<GUITexture>().texture = null;
+        Destroy(hurt);
     }
 
     IEnumerator loadScene()
