@@ -43,6 +43,7 @@ public class FPInteraction : MonoBehaviour
 		GameObject door;
 		Interactable doorinter;
 		GUIStyle documentstyle;
+		bool throwClicked;
 
 
 		// Use this for initialization
@@ -62,6 +63,10 @@ public class FPInteraction : MonoBehaviour
 		// Update is called once per frame
 		void Update ()
 		{
+				if (CF2Input.GetMouseButtonDown (1)) {
+						throwClicked = true;
+				}
+
 				if (ispull && pickedObject && pickedObject.GetComponent<Interactable> ().dragSfx) {
 						if (CF2Input.GetAxis ("Horizontal") != 0 || CF2Input.GetAxis ("Vertical") != 0) {
 								if (!pickedObject.GetComponent<AudioSource> ().isPlaying) {
@@ -121,6 +126,13 @@ public class FPInteraction : MonoBehaviour
 			
 										Interactable colliderHit = hit.transform.GetComponent<Interactable> ();
 			
+										if (viewobject && viewobject != hit.transform.gameObject && viewobject.GetComponentInChildren<Interactable> ().isHighlightable) {
+												Renderer[] childs = viewobject.GetComponentsInChildren<Renderer> ();
+												foreach (Renderer child in childs) {
+														child.material.shader = inis;
+												}
+										}
+
 										viewobject = hit.transform.gameObject;
 			
 										switch (colliderHit.objectType) {
@@ -584,7 +596,8 @@ public class FPInteraction : MonoBehaviour
 
 		void FixedUpdate ()
 		{
-				if (CF2Input.GetMouseButtonDown (1)) {
+				if (throwClicked) {
+						throwClicked = false;
 						if (!ray && !showdoc && !viewMode && !ispull) {
 								DestroyImmediate (pickedObject.GetComponent<FixedJoint> ());
 								pickedObject.GetComponent<Collider> ().attachedRigidbody.useGravity = true;

@@ -387,12 +387,22 @@ public class PlayerTests
         vase.isHighlightable = true;
         vase.highlightColor = Color.green;
         var material = vase.gameObject.AddComponent<Renderer>().material;
+        var jar = Item(Interactable.Type.Static, "Jar");
+        jar.transform.position = new Vector3(0.5f, 1.8f, 1.5f);
+        jar.isHighlightable = true;
+        var jarMaterial = jar.gameObject.AddComponent<Renderer>().material;
         Engine.Frame();
         Assert.Equal("Toon/Basic Outline", material.shader.name);
         Assert.Equal(Color.green, material.GetColor("_OutlineColor"));
         Engine.SetAxis("Mouse X", 1);
-        Engine.Run(0.1f);
+        Engine.Frame();
+        Engine.SetAxis("Mouse X", 0);
+        Engine.Frame();
+        Assert.Equal("Toon/Basic Outline", jarMaterial.shader.name);
         Assert.Equal("Standard", material.shader.name);
+        Engine.SetAxis("Mouse X", 1);
+        Engine.Run(0.1f);
+        Assert.Equal("Standard", jarMaterial.shader.name);
     }
 
     [Fact]
