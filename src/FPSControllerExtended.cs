@@ -143,8 +143,11 @@ public class FPSControllerExtended : MonoBehaviour
             int getchildcount = Camera.main.transform.Find("Weapons").childCount; //gather child count
             for (int i = 0; i < getchildcount; i++)
             {
-                if (Camera.main.transform.Find("Weapons").GetChild(i).gameObject.activeSelf && GetComponent<MeleeHandler>().weapons[0].walkAnim) //if weapon is active and the weapon contains a walk weapon
+                if (Camera.main.transform.Find("Weapons").GetChild(i).gameObject.activeSelf && System.Array.Exists(GetComponent<MeleeHandler>().weapons, w => w.slot == Camera.main.transform.Find("Weapons").GetChild(i) && w.walkAnim)) //if weapon is active and the weapon contains a walk weapon
+                {
                     dontbob = true;
+                    break;
+                }
                 else
                     dontbob = false;
 
@@ -279,7 +282,7 @@ public class FPSControllerExtended : MonoBehaviour
 
         }
         //when key is released while sprinting transition back to normal.
-        if ((ControlFreak2.CF2Input.GetKeyUp(sprintKey) && canUp && !noup) || (ControlFreak2.CF2Input.GetAxis("Vertical") == 0 && !isCrouching && canCrouch && !GetComponent<FPInteraction>().ispull))
+        if ((ControlFreak2.CF2Input.GetKeyUp(sprintKey) && canUp && !noup) || (ControlFreak2.CF2Input.GetAxis("Vertical") == 0 && !isCrouching && canCrouch && canUp && !GetComponent<FPInteraction>().ispull))
         {
             GetComponent<CharacterMotor>().movement.maxForwardSpeed = walkSpeed;
             drawsprint = false;

@@ -169,6 +169,7 @@ public weaponS[] weapons; //Weapons that can be used.
 		HideAllWeapons(); //First make sure all other weapons are hided.
 		ws.slot.gameObject.SetActive(true); //Show target weapon in the scene.
 		activeWeapon = ws;
+		chosenmelee = 0; //The last attack's index may be past this weapon's attack animations.
 		
 		if(ws.withdrawAnim){ //If weapon has a withdraw animation.
 		ws.slot.GetComponent<Animation>()[ws.withdrawAnim.name].speed=1; //Make sure withdrawing animation is playing.

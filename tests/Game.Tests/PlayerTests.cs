@@ -71,6 +71,11 @@ public class PlayerTests
         Engine.Release("LeftShift");
         Engine.Tap("LeftShift");
         Assert.Equal(4, Speed(p));
+        Engine.SetAxis("Vertical", 0);
+        Engine.Frame();
+        Engine.SetAxis("Vertical", 1);
+        Engine.Tap("LeftShift");
+        Assert.Equal(4, Speed(p));
         Engine.Run(2);
         Engine.Press("LeftShift");
         Engine.Frame();
@@ -437,6 +442,43 @@ public class PlayerTests
         Engine.Tap("Alpha1");
         Engine.Run(0.5f);
         Assert.False(axe.activeSelf);
+    }
+
+    [Fact]
+    public void P11_AfterAnAxeSwingPastTheKnifesOneTheKnifeIsDrawnAndOnlyAWalkAnimationStopsTheCameraBob()
+    {
+        var p = Rig();
+        var melee = p.GetComponent<MeleeHandler>();
+        var axe = melee.weapons[0];
+        axe.have = true;
+        axe.walkAnim = new AnimationClip("walk", 1);
+        axe.attackAnim = new[] { axe.attackAnim[0], new AnimationClip("chop", 2), new AnimationClip("hack", 2) };
+        var weapons = Camera.main.transform.Find("Weapons");
+        var axeAnim = weapons.Find("Axe").GetComponent<Animation>();
+        foreach (var clip in axe.attackAnim.Skip(1).Append(axe.walkAnim)) axeAnim.AddClip(clip, clip.name);
+        var knife = new MeleeHandler.weaponS { name = "Knife", inputKey = KeyCode.Alpha2, have = true, idleAnim = new AnimationClip("knife idle", 1), attackAnim = new[] { new AnimationClip("stab", 1) } };
+        melee.weapons = new[] { axe, knife };
+        var model = new GameObject("Knife");
+        model.transform.parent = weapons;
+        var knifeAnim = model.AddComponent<Animation>();
+        knifeAnim.AddClip(knife.idleAnim, "knife idle");
+        knifeAnim.AddClip(knife.attackAnim[0], "stab");
+        var cam = Camera.main.transform;
+        Engine.Tap("Alpha1");
+        Engine.SetAxis("Vertical", 1);
+        Engine.Run(1);
+        Assert.True(axeAnim.IsPlaying("walk"));
+        Assert.Equal(new Vector3(0, 0.8f, 0), cam.localPosition);
+        Engine.SetAxis("Vertical", 0);
+        do { Engine.Run(2.1f); Engine.Tap("Mouse0"); } while (axeAnim.IsPlaying("swing"));
+        Engine.Run(2.1f);
+        Engine.Tap("Alpha2");
+        Engine.Run(0.5f);
+        Assert.True(model.activeSelf && knifeAnim.IsPlaying("knife idle"));
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("exception"));
+        Engine.SetAxis("Vertical", 1);
+        Engine.Run(1);
+        Assert.NotEqual(new Vector3(0, 0.8f, 0), cam.localPosition);
     }
 
     [Fact]
