@@ -525,9 +525,9 @@ public class FPSControllerExtended : MonoBehaviour
     {
 
         ladderExited = false;
-        while (((transform.position.y <= iniLadder.y + transform.localScale.y / 2 + (ladderExitOffset-0.1)) && (transform.position.z) <= (iniLadder.z + transform.localScale.z + (ladderExitOffset- 0.1f))))
+        while (((transform.position.y <= iniLadder.y + transform.localScale.y / 2 + (ladderExitOffset-0.1)) && Vector3.Dot(transform.position - iniLadder, transform.forward) <= (transform.localScale.z + (ladderExitOffset- 0.1f))))
         {
-            transform.position = Vector3.Lerp(transform.position, iniLadder + new Vector3(0, (transform.localScale.y / 2 + ladderExitOffset), (transform.localScale.z + ladderExitOffset)), Time.deltaTime * 4);
+            transform.position = Vector3.Lerp(transform.position, iniLadder + new Vector3(0, (transform.localScale.y / 2 + ladderExitOffset), 0) + transform.forward * (transform.localScale.z + ladderExitOffset), Time.deltaTime * 4);
             yield return null;
         }
         ladderExited = true;

@@ -146,8 +146,9 @@ public class PlayerTests
     public void P3_TouchingALadderAndHoldingTheKeyClimbsItWithStepsAndWeaponsHiddenThenStepsOffOnTop()
     {
         var p = Rig();
-        Scenes.Box("Ladder", new Vector3(0, 1.5f, 1), new Vector3(1, 3, 0.2f), "Ladder");
-        Scenes.Box("Loft", new Vector3(0, 2.75f, 2.1f), new Vector3(2, 0.5f, 2));
+        p.transform.localEulerAngles = new Vector3(0, 90, 0);
+        Scenes.Box("Ladder", new Vector3(1, 1.5f, 0), new Vector3(0.2f, 3, 1), "Ladder");
+        Scenes.Box("Loft", new Vector3(2.1f, 2.75f, 0), new Vector3(2, 0.5f, 2));
         p.GetComponent<MeleeHandler>().weapons[0].have = true;
         Engine.Tap("Alpha1");
         var axe = Camera.main.transform.Find("Weapons").Find("Axe").gameObject;
@@ -164,7 +165,7 @@ public class PlayerTests
         Engine.Release("E");
         Engine.Run(0.5f);
         Assert.Equal(4, p.transform.position.y, 0.01);
-        Assert.True(p.transform.position.z > 1.5f);
+        Assert.True(p.transform.position.x > 1.5f);
         Assert.True(p.GetComponent<CharacterMotor>().enabled);
         Assert.True(Sounds("ladder step") >= 5);
     }
