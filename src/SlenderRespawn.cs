@@ -18,6 +18,10 @@ public class SlenderRespawn : MonoBehaviour {
             StartCoroutine(waitforTime());
         }
     }
+    // Deactivating the object stops its timer; the next Update with no match starts another.
+    void OnDisable() {
+        waiting = false;
+    }
     IEnumerator waitforTime(){
         yield return new WaitForSeconds(5);
         //Spawns A New Slenderman If None Is Found
