@@ -53,7 +53,7 @@ public class PlayerTests
     static bool Drawn(string kind, float width) => Engine.Gui.Any(g => g.Kind == kind && g.Rect.width == width);
 
     [Fact]
-    public void P1_AxesWalkSprintTiresThenCoolsCrouchStaysUnderARoofMouseTurns()
+    public void AxesWalkSprintTiresThenCoolsCrouchStaysUnderARoofMouseTurns()
     {
         var p = Rig();
         var cam = Camera.main.transform;
@@ -104,7 +104,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void P2_OwnedFlashlightTogglesDrainsWithABarFlickersFromFiveDiesAtZeroFocusesWhileHeld()
+    public void OwnedFlashlightTogglesDrainsWithABarFlickersFromFiveDiesAtZeroFocusesWhileHeld()
     {
         var p = Rig();
         var move = p.GetComponent<FPSControllerExtended>();
@@ -143,7 +143,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void P3_TouchingALadderAndHoldingTheKeyClimbsItWithStepsAndWeaponsHiddenThenStepsOffOnTop()
+    public void TouchingALadderAndHoldingTheKeyClimbsItWithStepsAndWeaponsHiddenThenStepsOffOnTop()
     {
         var p = Rig();
         p.transform.localEulerAngles = new Vector3(0, 90, 0);
@@ -171,7 +171,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void P4_RightClickOnAnInteractableShowsItsExamineTextAsASubtitle()
+    public void RightClickOnAnInteractableShowsItsExamineTextAsASubtitle()
     {
         Rig();
         Item(Interactable.Type.Static).examineText = "A rusty pipe.";
@@ -184,7 +184,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void P5_HeldObjectHangsOnTheGrabPointRightClickThrowsAPullObjectIsDraggedWithItsSound()
+    public void HeldObjectHangsOnTheGrabPointRightClickThrowsAPullObjectIsDraggedWithItsSound()
     {
         var p = Rig();
         var rock = Item(Interactable.Type.Physical_Grab, "Rock").gameObject;
@@ -221,7 +221,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void P6_KeyUnlocksTheDoorThatThenOpensAndClosesAPhysicalDoorSwingsToItsAngle()
+    public void KeyUnlocksTheDoorThatThenOpensAndClosesAPhysicalDoorSwingsToItsAngle()
     {
         Rig();
         var door = Item(Interactable.Type.Door, "Door");
@@ -276,7 +276,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void P7_PickupsHealUpTo100AddBatteryTimeGiveTheFlashlightAndTheWeaponAndGo()
+    public void PickupsHealUpTo100AddBatteryTimeGiveTheFlashlightAndTheWeaponAndGo()
     {
         var p = Rig();
         var types = new[] { Interactable.Type.First_Aid_Kit, Interactable.Type.First_Aid_Kit, Interactable.Type.Battery_recharge, Interactable.Type.Flashlight, Interactable.Type.Weapon };
@@ -305,7 +305,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void P8_ADocumentIsShownPausedAndFiledThenReadAgainFromTheInventory()
+    public void ADocumentIsShownPausedAndFiledThenReadAgainFromTheInventory()
     {
         var p = Rig();
         var doc = Item(Interactable.Type.Document, "Letter");
@@ -336,7 +336,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void P9_ATriggerRunsItsEffectsForItsCountACameraCutShowsItsCameraUntilEscape()
+    public void ATriggerRunsItsEffectsForItsCountACameraCutShowsItsCameraUntilEscape()
     {
         var p = Rig();
         var lever = Item(Interactable.Type.Trigger, "Lever");
@@ -386,7 +386,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void P10_AHighlightableInViewGetsTheOutlineAndItsShaderBackWhenTheViewLeaves()
+    public void AHighlightableInViewGetsTheOutlineAndItsShaderBackWhenTheViewLeaves()
     {
         Rig();
         var vase = Item(Interactable.Type.Static, "Vase");
@@ -412,7 +412,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void P11_TheWeaponKeyDrawsAndHolstersAClickSwingsAndHitsTheTargetAfterTheDelay()
+    public void TheWeaponKeyDrawsAndHolstersAClickSwingsAndHitsTheTargetAfterTheDelay()
     {
         var p = Rig();
         p.GetComponent<MeleeHandler>().weapons[0].have = true;
@@ -446,7 +446,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void P11_AfterAnAxeSwingPastTheKnifesOneTheKnifeIsDrawnAndOnlyAWalkAnimationStopsTheCameraBob()
+    public void AfterAnAxeSwingPastTheKnifesOneTheKnifeIsDrawnAndOnlyAWalkAnimationStopsTheCameraBob()
     {
         var p = Rig();
         var melee = p.GetComponent<MeleeHandler>();
@@ -483,7 +483,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void P12_FallsAndHurtsCostHealthWithTheHurtLayoutAtZeroThePlayerDiesAndTheSceneReloads()
+    public void FallsAndHurtsCostHealthWithTheHurtLayoutAtZeroThePlayerDiesAndTheSceneReloads()
     {
         GameObject p = null;
         Engine.AddScene("Cellar", () => p = Rig(8));
@@ -517,7 +517,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void P13_FootstepsFollowTheSurfaceAndTheGaitJumpAndFlashlightSound()
+    public void FootstepsFollowTheSurfaceAndTheGaitJumpAndFlashlightSound()
     {
         var p = Rig();
         p.transform.position = new Vector3(0, 1, -25);
