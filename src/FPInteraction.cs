@@ -36,8 +36,8 @@ public class FPInteraction : MonoBehaviour
 		bool viewMode;
 		string viewedText;
 		GameObject viewobject;
-		Shader inis;
-		SubtitleManager guimamanger;
+		Shader initialShader;
+		SubtitleManager guimanager;
 		[HideInInspector]
 		public bool usedoorphysics;
 		GameObject door;
@@ -57,7 +57,7 @@ public class FPInteraction : MonoBehaviour
 				style.normal.textColor = examineTextColor;
 				style.fontStyle = examineFontStyle;
 				style.font = examineFont;
-				guimamanger = GameObject.FindObjectOfType<SubtitleManager> ();
+				guimanager = GameObject.FindObjectOfType<SubtitleManager> ();
 		}
 
 		// Update is called once per frame
@@ -104,8 +104,8 @@ public class FPInteraction : MonoBehaviour
 								Camera.main.GetComponent<MouseLook> ().enabled = true;
 								camcut.enabled = false;
 								CFCursor.visible = false;
-								guimamanger.showtext = false;
-								guimamanger.StopCoroutine ("textCount");
+								guimanager.showtext = false;
+								guimanager.StopCoroutine ("textCount");
 								ray = true;
 								viewMode = false;
 								GetComponent<AudioSource> ().enabled = true;
@@ -114,12 +114,12 @@ public class FPInteraction : MonoBehaviour
 		
 				if (ray && !viewMode) {
 		
-						Vector3 top = new Vector3 (Screen.width / 2, Screen.height / 2, 0);
+						Vector3 screenCenter = new Vector3 (Screen.width / 2, Screen.height / 2, 0);
 
-						Ray ray2 = Camera.main.ScreenPointToRay (top);
+						Ray centerRay = Camera.main.ScreenPointToRay (screenCenter);
 						RaycastHit hit;
 		
-						if (Physics.Raycast (ray2, out hit, interactionDistance)) {
+						if (Physics.Raycast (centerRay, out hit, interactionDistance)) {
 								if (hit.transform.gameObject.GetComponent<Interactable> ()) {
 			
 										isInView = true;
@@ -129,7 +129,7 @@ public class FPInteraction : MonoBehaviour
 										if (viewobject && viewobject != hit.transform.gameObject && viewobject.GetComponentInChildren<Interactable> ().isHighlightable) {
 												Renderer[] childs = viewobject.GetComponentsInChildren<Renderer> ();
 												foreach (Renderer child in childs) {
-														child.material.shader = inis;
+														child.material.shader = initialShader;
 												}
 										}
 
@@ -186,7 +186,7 @@ public class FPInteraction : MonoBehaviour
 														Renderer[] childs = viewobject.GetComponentsInChildren<Renderer> ();
 														foreach (Renderer child in childs) {
 																if (child.material.shader != Shader.Find ("Toon/Basic Outline")) {
-																		inis = child.material.shader;
+																		initialShader = child.material.shader;
 																}
 																child.material.shader = Shader.Find ("Toon/Basic Outline");
 																child.material.SetColor ("_OutlineColor", colliderHit.highlightColor);
@@ -206,8 +206,8 @@ public class FPInteraction : MonoBehaviour
 
 												}
 
-												guimamanger.showtext = false;
-												guimamanger.StopCoroutine ("textCount");
+												guimanager.showtext = false;
+												guimanager.StopCoroutine ("textCount");
 												Destroy (hit.transform.gameObject);
 										}
 				
@@ -244,7 +244,7 @@ public class FPInteraction : MonoBehaviour
 												if (viewobject && viewobject.GetComponentInChildren<Interactable> ().isHighlightable) {
 														Renderer[] childs = viewobject.GetComponentsInChildren<Renderer> ();
 														foreach (Renderer child in childs) {
-																child.material.shader = inis;
+																child.material.shader = initialShader;
 														}
 												}
 										}
@@ -256,8 +256,8 @@ public class FPInteraction : MonoBehaviour
 				
 																	
 										if (CF2Input.GetMouseButtonDown (1) && objecttype == objtype.camCut) {
-												if (viewobject.gameObject.GetComponentInChildren<Camera> ()) {
-														camcut = viewobject.gameObject.GetComponentInChildren<Camera> ();
+												if (viewobject.GetComponentInChildren<Camera> ()) {
+														camcut = viewobject.GetComponentInChildren<Camera> ();
 														camcut.enabled = true;
 														camcut.depth = 2;
 														GetComponent<CharacterMotor> ().enabled = false;
@@ -271,11 +271,11 @@ public class FPInteraction : MonoBehaviour
 														if (viewobject && viewobject.GetComponentInChildren<Interactable> ().isHighlightable) {
 																Renderer[] childs = viewobject.GetComponentsInChildren<Renderer> ();
 																foreach (Renderer child in childs) {
-																		child.material.shader = inis;
+																		child.material.shader = initialShader;
 																}
 														}
 												} else {
-														Debug.LogWarning ("No camera were found as a child of " + viewobject.gameObject.name);
+														Debug.LogWarning ("No camera were found as a child of " + viewobject.name);
 												}
 										}
 			
@@ -289,8 +289,8 @@ public class FPInteraction : MonoBehaviour
 												ray = false;
 												showdoc = true;
 												currentCursor = true;
-												guimamanger.showtext = false;
-												guimamanger.StopCoroutine ("textCount");
+												guimanager.showtext = false;
+												guimanager.StopCoroutine ("textCount");
 					
 												if (colliderHit.pauseGame) {
 														GetComponent<MouseLook> ().enabled = false;
@@ -312,8 +312,8 @@ public class FPInteraction : MonoBehaviour
 														AudioSource.PlayClipAtPoint (colliderHit.keyPickupSfx, this.transform.position);
 												}
 
-												guimamanger.showtext = false;
-												guimamanger.StopCoroutine ("textCount");
+												guimanager.showtext = false;
+												guimanager.StopCoroutine ("textCount");
 												Destroy (hit.transform.gameObject);
 										}
 
@@ -326,8 +326,8 @@ public class FPInteraction : MonoBehaviour
 												}
 
 
-												guimamanger.showtext = false;
-												guimamanger.StopCoroutine ("textCount");
+												guimanager.showtext = false;
+												guimanager.StopCoroutine ("textCount");
 												Destroy (hit.transform.gameObject);
 
 
@@ -481,7 +481,7 @@ public class FPInteraction : MonoBehaviour
 																}
 												
 																if (door.GetComponent<HingeJoint> ()) {
-																		door.GetComponent<HingeJoint> ().axis = new Vector3 (0, 1, 0);
+																		door.GetComponent<HingeJoint> ().axis = Vector3.up;
 																}
 												
 																door.GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.None;
@@ -524,9 +524,9 @@ public class FPInteraction : MonoBehaviour
 				
 										if (CF2Input.GetMouseButtonDown (0) && objecttype == objtype.first) {
 						
-												float healthafter = 100 - GetComponent<HealthComponent> ().health;
+												float missingHealth = 100 - GetComponent<HealthComponent> ().health;
 						
-												if (healthafter >= colliderHit.healthAmount) {
+												if (missingHealth >= colliderHit.healthAmount) {
 														GetComponent<HealthComponent> ().health += colliderHit.healthAmount;
 												} else {
 														GetComponent<HealthComponent> ().health = 100;
@@ -544,7 +544,7 @@ public class FPInteraction : MonoBehaviour
 										if (viewobject && viewobject.GetComponentInChildren<Interactable> ().isHighlightable) {
 												Renderer[] childs = viewobject.GetComponentsInChildren<Renderer> ();
 												foreach (Renderer child in childs) {
-														child.material.shader = inis;
+														child.material.shader = initialShader;
 												}
 										}
 										currentCursor = true;
@@ -554,7 +554,7 @@ public class FPInteraction : MonoBehaviour
 								if (viewobject && viewobject.GetComponentInChildren<Interactable> ().isHighlightable) {
 										Renderer[] childs = viewobject.GetComponentsInChildren<Renderer> ();
 										foreach (Renderer child in childs) {
-												child.material.shader = inis;
+												child.material.shader = initialShader;
 										}
 								}
 								if (!usedoorphysics) {
@@ -755,10 +755,10 @@ public class FPInteraction : MonoBehaviour
 		void ShowSubtitle ()
 		{
 				if (viewedText != "Examine text here...") {
-						guimamanger.style = style;
-						guimamanger.text = viewedText;
-						guimamanger.texttime = examineTextTime;
-						guimamanger.StartCoroutine ("textCount");
+						guimanager.style = style;
+						guimanager.text = viewedText;
+						guimanager.texttime = examineTextTime;
+						guimanager.StartCoroutine ("textCount");
 				}
 		}
 
@@ -777,7 +777,7 @@ public class FPInteraction : MonoBehaviour
 						if (doorinter.openClockwise) {
 								door.transform.Rotate (0, doorinter.openForce * Time.deltaTime, 0);
 						} else {
-								door.transform.Rotate (0, -1 * doorinter.openForce * Time.deltaTime, 0);
+								door.transform.Rotate (0, -doorinter.openForce * Time.deltaTime, 0);
 						}
 			
 						if (!door.GetComponent<AudioSource> ().isPlaying && doorinter.doorOpenSfx) {
@@ -790,7 +790,7 @@ public class FPInteraction : MonoBehaviour
 						Camera.main.gameObject.GetComponent<MouseLook> ().enabled = false;
 			
 						if (doorinter.openClockwise) {
-								door.transform.Rotate (0, -1 * doorinter.openForce * Time.deltaTime, 0);
+								door.transform.Rotate (0, -doorinter.openForce * Time.deltaTime, 0);
 						} else {
 								door.transform.Rotate (0, doorinter.openForce * Time.deltaTime, 0);
 						}
