@@ -26,9 +26,6 @@ public class FPSControllerExtended : MonoBehaviour
     public float crouchSpeed;//speed of movement when crouching
     bool crouchupswitch = true;
     float currentY;
-    float defaultBack;
-    float defaultSide;
-    float defaultspeed; //initial speed of the character
     bool dontbob;
     bool drawsprint;
     [HideInInspector]
@@ -114,7 +111,7 @@ public class FPSControllerExtended : MonoBehaviour
         }
 
 
-        timeWalk += Time.deltaTime * cameraBobSpeed; //cam movements depend on the time multiplied by the cameraBobModule
+        timeWalk += Time.deltaTime * cameraBobSpeed; //cam movements depend on the time multiplied by cameraBobSpeed
         timeRun += Time.deltaTime * sprintBopSpeed;
         timeFlash += Time.deltaTime * lightBobSpeed;
 
@@ -123,7 +120,7 @@ public class FPSControllerExtended : MonoBehaviour
         {
             if (GetComponent<CharacterController>().velocity != Vector3.zero) //if the character is moving
             {
-                flash.position = Vector3.Lerp(flash.position, Camera.main.transform.position, Time.deltaTime * (8)); //move the flash using interpolated coordinates from the flash to the camera with the speed value
+                flash.position = Vector3.Lerp(flash.position, Camera.main.transform.position, Time.deltaTime * 8); //move the flash using interpolated coordinates from the flash to the camera with the speed value
             }
             else //if the character isn't moving
             {
@@ -375,11 +372,11 @@ public class FPSControllerExtended : MonoBehaviour
             isLadder = true;
             camSwitch = false;
             GetComponent<MouseLook>().enabled = false;
-            transform.localEulerAngles = Vector3.Lerp(transform.localEulerAngles, newrot, Time.deltaTime * 20); ;
+            transform.localEulerAngles = Vector3.Lerp(transform.localEulerAngles, newrot, Time.deltaTime * 20);
             GetComponent<CharacterMotor>().enabled = false;
             GetComponent<CharacterController>().enabled = false;
 
-            transform.Translate(0, -1f * ladderSpeed * Time.deltaTime, 0);
+            transform.Translate(0, -ladderSpeed * Time.deltaTime, 0);
 
             RaycastHit hito;
             if (Physics.Raycast(transform.position, -Vector3.up, out hito, 0.9f))
@@ -416,7 +413,7 @@ public class FPSControllerExtended : MonoBehaviour
             GetComponent<MouseLook>().enabled = false;
             GetComponent<CharacterMotor>().enabled = false;
             chcon.enabled = false;
-            transform.Translate(0, 1f * ladderSpeed * Time.deltaTime, 0);
+            transform.Translate(0, ladderSpeed * Time.deltaTime, 0);
 
             RaycastHit hit2;
             if (!Physics.Raycast(new Vector3(transform.position.x, transform.position.y - transform.localScale.y / 2, transform.position.z), transform.forward, out hit2, 1f))
@@ -464,13 +461,13 @@ public class FPSControllerExtended : MonoBehaviour
     {
         if (drawsprint)
         {
-            float screenWidth = 100;
+            float halfBarWidth = 100;
             float oneSpeedWidth = 1/sprintDuration; //take the width for the stamina bar when sprinting and make it disappear with a certain interpolation
             width = Mathf.Lerp(width, 0, oneSpeedWidth * Time.deltaTime);
             style = new GUIStyle();
             style.normal.background = sprintImage;
-            GUI.Box(new Rect(Screen.width / 2 - screenWidth, Screen.height - 64, 200, sprintBarHeight), string.Empty); //the original bar that will not disappear
-            GUI.Label(new Rect(Screen.width / 2 - screenWidth, Screen.height - 64, width, sprintBarHeight), string.Empty, style); //a second bar that will disappear overlapped over the original one
+            GUI.Box(new Rect(Screen.width / 2 - halfBarWidth, Screen.height - 64, 200, sprintBarHeight), string.Empty); //the original bar that will not disappear
+            GUI.Label(new Rect(Screen.width / 2 - halfBarWidth, Screen.height - 64, width, sprintBarHeight), string.Empty, style); //a second bar that will disappear overlapped over the original one
         }
         //make the same for the flashlight but regular and out of runtime in case something has to change
         if (isFlash)
@@ -498,7 +495,7 @@ public class FPSControllerExtended : MonoBehaviour
             // determine if climbing up or down.
 
             RaycastHit hit;
-            if (Physics.Raycast(transform.position, transform.TransformDirection(0, 0, 1), out hit, 1) && canUp)
+            if (Physics.Raycast(transform.position, transform.forward, out hit, 1) && canUp)
             {
 
                 if (hit.transform.gameObject.tag == ladderTag)
