@@ -12,7 +12,6 @@ public class MenuManager2 : MonoBehaviour
     
     public bool levelSelect;
     public bool lastLevel;
-    float datTime;
     public bool load;
 
     public Texture2D loadTexture;

@@ -13,7 +13,7 @@ public class NextSlideButton : MonoBehaviour {
         // swapped.
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject> ("currentActivity");
-        string  fromJava = jo.Call<string>("showChap",0);
+        jo.Call<string>("showChap",0);
 
 
         // Switches both the slide images and the slide-level groups in one step.

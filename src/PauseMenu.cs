@@ -13,7 +13,7 @@ public class PauseMenu : MonoBehaviour {
 		Debug.Log("2020-------PauseMenu--Start");
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject> ("currentActivity");
-		string  fromJava = jo.Call<string>("showChap",0);
+		jo.Call<string>("showChap",0);
 
 
 	}

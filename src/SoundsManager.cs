@@ -83,7 +83,7 @@ private bool ishurted;
 	
 	if(GetComponent<HealthComponent>().hurtLayout!=null){ //If there is a layout assigned:
 	GameObject _h = new GameObject("HurtLayout"); //Create a gameobject.
-	_h.transform.position = new Vector3(0,0,0);
+	_h.transform.position = Vector3.zero;
 	_h.AddComponent<GUITexture>();
 	_h.GetComponent<GUITexture>().pixelInset = new Rect(0,0,Screen.width,Screen.height);
 	_h.GetComponent<GUITexture>().texture=GetComponent<HealthComponent>().hurtLayout; //Add GUITexture and use hurt layout as texture so it will display it when player is dead.
