@@ -34,7 +34,7 @@ public class EndUnlockLevel : MonoBehaviour
     {
 
 
-        if (CF2Input.GetButton("Use") && other.GetComponent<Collider>().tag == "Player")
+        if (CF2Input.GetButton("Use") && other.tag == "Player")
         {
 
             FadeToLevel();

@@ -30,7 +30,7 @@ public class EnterUnlockLevel : MonoBehaviour {
     void OnTriggerEnter(Collider other)
     {
 
-        if (other.GetComponent<Collider>().tag == "Player")
+        if (other.tag == "Player")
         {
 
             FadeToLevel();

@@ -5,11 +5,11 @@ public class LevelManager : MonoBehaviour
 
     public bool isLast = false;
 
-    bool tempReturn;
-    float tempTime;
+    bool won;
+    float wonTime;
     public GameObject player;
     public Texture2D fadeTexture;
-    private int enemy;
+    private int enemyCount;
 
     public int levelNumber;
 
@@ -26,8 +26,8 @@ public class LevelManager : MonoBehaviour
 
         // The level counts as won once no object tagged "Flesh" remains. From then on ChangeLevel
         // runs every frame.
-        enemy = GameObject.FindGameObjectsWithTag("Flesh").Length;
-        if (enemy < 1)
+        enemyCount = GameObject.FindGameObjectsWithTag("Flesh").Length;
+        if (enemyCount < 1)
         {
             ChangeLevel();
         }
@@ -48,13 +48,13 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     void ChangeLevel()
     {
-        if (!tempReturn)
+        if (!won)
         {
-            tempTime = Time.time;
-            tempReturn = true;
+            wonTime = Time.time;
+            won = true;
         }
 
-        if (Time.time - tempTime > 3)
+        if (Time.time - wonTime > 3)
         {
             // A rate of 10*deltaTime closes about 17% of the gap per frame at 60 fps, so the fade
             // is nearly full within half a second.

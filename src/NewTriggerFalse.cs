@@ -9,7 +9,7 @@ public class NewTriggerFalse : MonoBehaviour {
 	void OnTriggerStay(Collider other)
 	{
 		//If E Button Is Hit ControlFreak2 2.2.3 Version for MOBILE INPUT
-		if (CF2Input.GetButton("Use") && other.GetComponent<Collider>().tag == "Player") {
+		if (CF2Input.GetButton("Use") && other.tag == "Player") {
 
 			//Hides Trigger GameObject
 			ObjTrigger.SetActive (false);

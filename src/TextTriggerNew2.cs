@@ -18,7 +18,7 @@ public class TextTriggerNew2 : MonoBehaviour
 	void OnTriggerStay(Collider other)
 	{
 		//If E Button Is Hit ControlFreak2 2.2.3 Version for MOBILE INPUT
-		if (CF2Input.GetButton("Use") && other.GetComponent<Collider>().tag == "Player") 
+		if (CF2Input.GetButton("Use") && other.tag == "Player") 
 		{
 			textObject.SetActive (true);
 			// Each physics step with Use held adds a timer; the first to end hides the text, which

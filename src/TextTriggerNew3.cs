@@ -18,7 +18,7 @@ public class TextTriggerNew3 : MonoBehaviour
 	void OnTriggerStay(Collider other)
 	{
 		//If E Button Is Hit ControlFreak2 2.2.3 Version for MOBILE INPUT
-		if (CF2Input.GetButton("Use") && other.GetComponent<Collider>().tag == "Player") 
+		if (CF2Input.GetButton("Use") && other.tag == "Player") 
 		{
 			textObject.SetActive (true);
 			StartCoroutine("WaitForSec");
